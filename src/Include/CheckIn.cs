@@ -1,5 +1,4 @@
 using Common.Models;
-using Common.Services;
 using System;
 
 namespace TMS.Transport.Include

@@ -264,6 +264,7 @@ namespace TMS.Transport.ViewModels
             {
 
                 this.MwbNum = dic["MWB_NUM"].ToString();
+                this.Id = Converter.Convert<int?>(DataRequest.QueryDictionary("select w.id from t_main_waybill w where w.mwb_num=?", new object[] { this.MwbNum })["ID"]);
                 this.Message = Include.Language.Get("Lang.ScanSuccess");
                     Speech.SpeakAsync(Message);
 
@@ -277,6 +278,7 @@ namespace TMS.Transport.ViewModels
                 if (MessageBox.Show(Include.Language.Get("Lang.ScanNewMW"), Include.Language.Get("Lang.Title.Alert"), MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
                     this.MwbNum = dic["MWB_NUM"].ToString();
+                    this.Id = Converter.Convert<int?>(DataRequest.QueryDictionary("select w.id from t_main_waybill w where w.mwb_num=?", new object[] { this.MwbNum })["ID"]);
                     Speech.SpeakAsync(Include.Language.Get("Lang.ScanSuccess"));
 
                     this.IsSuccess = true;
@@ -382,7 +384,7 @@ namespace TMS.Transport.ViewModels
                 // No pre-entered order matches. The miss is logged as IN_NOTEXISTS on the order
                 // activity endpoint. The input is cleared the same way whether or not the log call
                 // succeeds. If the log call throws, the input is left as it was.
-                if (dic == null)
+                if (dic["WAYBILL_NUM"] == null)
                 {
                     this.IsSuccess = false;
                     this.Message = Speech.Setting.CheckIn.OrderRequired;
@@ -487,7 +489,6 @@ namespace TMS.Transport.ViewModels
                         }
                         Speech.SpeakAsync(Message);
                         this.IsSuccess = true;
-                        ClearData();
                         Application.Current.Dispatcher.Invoke(() =>
                         {
                             // The row is added on the UI thread because the grid is bound to Data.
@@ -780,12 +781,11 @@ namespace TMS.Transport.ViewModels
             {
                 string barCode = string.Empty;
                 // A selected grid row supplies the number to print; without one, the current input
-                // is used. Because Save clears the input before it calls Print, an auto print with
-                // no selected row finds no number.
+                // is used.
                 if (Row != null)
                 {
 
-                    barCode = Row["WAYBILL_NUM"].ToString();
+                    barCode = Row["WaybillNum"].ToString();
 
                 }
                 else
@@ -862,7 +862,7 @@ namespace TMS.Transport.ViewModels
                     if (Row != null)
                     {
 
-                        barCode = Row["WAYBILL_NUM"].ToString();
+                        barCode = Row["WaybillNum"].ToString();
 
                     }
                     else
