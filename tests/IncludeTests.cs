@@ -1,4 +1,9 @@
+using Common.Utils;
+using Newtonsoft.Json;
+using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
 using System.Linq;
 using TMS.Transport.Data;
 using TMS.Transport.Include;
@@ -60,6 +65,25 @@ namespace Tests
             var dates = new DetaType { Optional = true }.ProvideValue();
             Assert.Null(dates[0].Value);
             Assert.Equal("操作日期", dates[1].Value);
+        }
+
+        [Fact]
+        public void SettingsAreOneSharedInstanceAndKeepTheRuleColumnsInOrder()
+        {
+            var setting = SerializeUtils.Get<OrderInputPreSettingModel>();
+            Assert.Same(setting, SerializeUtils.Get<OrderInputPreSettingModel>());
+            var rules = new DataTable();
+            foreach (var name in new[] { "IsSelected", "Name", "AlphabetLength", "DigitLength", "BagType", "BagRule", "Description" })
+            {
+                rules.Columns.Add(name, name == "IsSelected" ? typeof(bool) : typeof(string));
+            }
+            rules.Rows.Add(false, "A", "2", "8,10", "Out", "^[A-Z]{2}\\d{8,10}$", "");
+            setting.BagRuleData = rules;
+            SerializeUtils.Save<OrderInputPreSettingModel>();
+            var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TMS", typeof(OrderInputPreSettingModel).FullName + ".json");
+            var saved = JsonConvert.DeserializeObject<OrderInputPreSettingModel>(File.ReadAllText(path)).BagRuleData;
+            Assert.Equal(rules.Rows[0].ItemArray, saved.Rows[0].ItemArray);
+            Assert.Equal("BagType", saved.Columns[4].ColumnName);
         }
     }
 }

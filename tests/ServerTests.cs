@@ -1,4 +1,5 @@
 using Common;
+using Common.Utils;
 using Newtonsoft.Json;
 using System;
 using TMS.Transport.Include;
@@ -62,6 +63,16 @@ namespace Tests
             Assert.Equal("C005", row["CustomsNumber"]);
             Assert.Equal("MWB001", row["PackageNum"]);
             Assert.Equal(1, row["Idx"]);
+        }
+
+        [Fact]
+        public void LabelTemplatesComeWithASelectColumnAndAFailedQueryGivesNull()
+        {
+            var table = DataAccess.DataRequest.Query("select name from t_label where type='ORDER'", DataColumnUtils.IsSelectedDefaultFalse);
+            Assert.Equal(new[] { "NAME", "IsSelected" }, new[] { table.Columns[0].ColumnName, table.Columns[1].ColumnName });
+            Assert.Equal(2, table.Rows.Count);
+            Assert.Equal(false, table.Rows[1]["IsSelected"]);
+            Assert.Null(DataAccess.DataRequest.Query("select * from t_no_such_table", DataColumnUtils.IsSelectedDefaultFalse));
         }
     }
 }
