@@ -148,11 +148,13 @@ app.MapPost("/order/addByPre", (JsonElement body) =>
         var pre = One("select * from t_order_pre where waybill_num = ? or transfer_num = ?", number, number);
         if (pre == null)
         {
-            return Answer(false, new { code = "4", value = "", message = "No pre-entered order for " + number + "." }, "No pre-entered order for " + number + ".");
+            var missing = "No pre-entered order for " + number + ".";
+            return Answer(false, new { code = "4", value = "", message = missing }, missing);
         }
         if (One("select id from t_order where waybill_num = ?", pre["WAYBILL_NUM"]) != null)
         {
-            return Answer(false, new { code = "5", value = "", message = "The order already exists." }, "The order " + pre["WAYBILL_NUM"] + " already exists.");
+            var exists = "The order " + pre["WAYBILL_NUM"] + " already exists.";
+            return Answer(false, new { code = "5", value = "", message = exists }, exists);
         }
         if (!Equals(mwb["SERVICE_TYPE_ID"], pre["SERVICE_TYPE_ID"]))
         {
