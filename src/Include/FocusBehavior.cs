@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
-using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 namespace TMS.Transport.Include
 {
@@ -12,10 +12,10 @@ namespace TMS.Transport.Include
     {
         #region 变量
         /// <summary>
-        /// Remembers which elements already have handlers so each is hooked only once; entries are
-        /// never removed, so elements listed here stay referenced.
+        /// Remembers which elements already have handlers so each is hooked only once; an entry
+        /// goes when its element is collected, so closed views are released.
         /// </summary>
-        private static Dictionary<UIElement, RoutedEventHandler> handlers = new Dictionary<UIElement, RoutedEventHandler>();
+        private static ConditionalWeakTable<UIElement, RoutedEventHandler> handlers = new ConditionalWeakTable<UIElement, RoutedEventHandler>();
         #endregion
 
         #region 属性
@@ -31,9 +31,8 @@ namespace TMS.Transport.Include
                     if (!handlers.TryGetValue(sender, out existingHandler))
                         Attach(sender);
 
-                    // A null value would fail this cast, so bindings should only ever set true or
-                    // false.
-                    if ((bool)e.NewValue)
+                    // Only true moves focus; false and null are ignored.
+                    if ((bool?)e.NewValue == true)
                     {
                         sender.Focus(); // Don't care about false values.
                         Keyboard.Focus(sender);

@@ -101,9 +101,7 @@ namespace TMS.Transport.ViewModels
             set
             {
                 _alphabetlength = value;
-                // The notification name here is "alphabetlength", not the property name, so
-                // bindings to AlphabetLength are not refreshed by this setter.
-                RaisePropertyChanged("alphabetlength");
+                RaisePropertyChanged("AlphabetLength");
             }
         }
         public string DigitLength
