@@ -31,7 +31,6 @@ namespace TMS.Transport.Include
                     if (!handlers.TryGetValue(sender, out existingHandler))
                         Attach(sender);
 
-                    // Only true moves focus; false and null are ignored.
                     if ((bool?)e.NewValue == true)
                     {
                         sender.Focus(); // Don't care about false values.
