@@ -1,7 +1,6 @@
 using Common;
 using Common.Models;
 using System.Collections.Generic;
-using System.Linq;
 using TMS.Transport.Include;
 
 namespace TMS.Transport.Data
@@ -27,7 +26,7 @@ namespace TMS.Transport.Data
                     Name = Language.Get("Lang.OperationDate")
                 },
               
-            }.ToList();
+            };
             // In optional mode a "none" entry with a null Value goes first so the picker can be
             // cleared.
             if (Optional)

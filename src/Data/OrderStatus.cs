@@ -1,7 +1,6 @@
 using Common;
 using Common.Models;
 using System.Collections.Generic;
-using System.Linq;
 using TMS.Transport.Include;
 
 namespace TMS.Transport.Data
@@ -106,7 +105,7 @@ namespace TMS.Transport.Data
                     Value = 70,
                     Name = Language.Get("Lang.Status.Order.70")
                 },
-            }.ToList();
+            };
             // In optional mode a "none" entry is inserted first; its Value stays at the int
             // default of 0, which is not a listed status code.
             if (Optional)

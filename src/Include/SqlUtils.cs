@@ -21,7 +21,7 @@ namespace TMS.Transport.Include
             for (int i = 0; i < n; i++)
             {
                 int start = i * batchCount;
-                int end = (int)Math.Min(start + batchCount, totalCount);
+                int end = Math.Min(start + batchCount, totalCount);
                 string str = string.Join(",", ids.GetRange(start, end - start).ToArray());
                 // The OR groups are not wrapped in parentheses, so callers that AND this with
                 // other conditions must add their own.
@@ -54,7 +54,7 @@ namespace TMS.Transport.Include
             for (int i = 0; i < n; i++)
             {
                 int start = i * batchCount;
-                int end = (int)Math.Min(start + batchCount, totalCount);
+                int end = Math.Min(start + batchCount, totalCount);
                 // Single quotes are doubled so each value stays inside its SQL string literal; a
                 // null element becomes an empty literal.
                 string str = string.Join("','", list.GetRange(start, end - start).Select(s => s?.Replace("'", "''")).ToArray());

@@ -20,7 +20,6 @@ namespace TMS.Transport.Include
         /// </summary>
         public static string ReturnNo(string WaybillNumber)
         {
-            var len = WaybillNumber.Length;
             string num = WaybillNumber;
             // The rule text is read from t_config once and kept in a static, so later config
             // changes need a restart or a reset of RuleStr. If no row exists, the query runs again
@@ -38,7 +37,7 @@ namespace TMS.Transport.Include
                     foreach (string rule in Regex.Split(RuleStr, "\r\n"))
                     {
                         string[] strRule = Regex.Split(rule, "→");
-                        string m = strRule[0].ToString();
+                        string m = strRule[0];
                         // A rule without an arrow is skipped. Each matching rule is applied to the
                         // original number, not the previous result, so the last matching rule
                         // wins.
@@ -51,7 +50,7 @@ namespace TMS.Transport.Include
                 else
                 {
                     string[] strRule = Regex.Split(RuleStr, "→");
-                    string m = strRule[0].ToString();
+                    string m = strRule[0];
                     if (strRule.Length > 1 && Regex.IsMatch(WaybillNumber, m))
                     {
                         num = Regex.Replace(WaybillNumber, m, strRule[1]);

@@ -233,7 +233,7 @@ namespace TMS.Transport.ViewModels
                 return;
             }
             var sql = $@"select w.mwb_num,w.status from t_main_waybill w where w.mwb_num=?";
-            var dic = DataRequest.QueryDictionary(sql, new object[] { this.WaybillNum.ToString() }, true);
+            var dic = DataRequest.QueryDictionary(sql, new object[] { this.WaybillNum }, true);
             // The scanned text is first tried as a master waybill number. If no master waybill
             // matches and one is already open, the scan is treated as a parcel to check in under
             // it. If no master waybill matches and none is open, the operator is asked to scan a
@@ -510,7 +510,6 @@ namespace TMS.Transport.ViewModels
                         if (Converter.Convert<int?>(result.Data.Code) == 1 || Converter.Convert<int?>(result.Data.Code) == 11 || Converter.Convert<int?>(result.Data.Code) == 100 || Converter.Convert<int?>(result.Data.Code) == 110)
                         {
                             
-                            var cost = result.Data.Value;
                             this.IsSuccess = true;
                             if (Converter.Convert<int?>(result.Data.Code) == 110)
                             {
@@ -686,9 +685,8 @@ namespace TMS.Transport.ViewModels
         public string VerifyTheData(string WaybillNum)
         {
             string message = "";
-            var dic= new Dictionary<string,object>();
             var sql = "select t.waybill_num,t.create_date from t_order t where t.waybill_num=? or t.transfer_num=?";
-            dic = DataRequest.QueryDictionary(sql, new object[] { WaybillNum, WaybillNum }, true);
+            var dic = DataRequest.QueryDictionary(sql, new object[] { WaybillNum, WaybillNum }, true);
             if (dic["WAYBILL_NUM"] != null)
             {
                 message = WaybillNum + Include.Language.Get("Lang.Ordered") +" "+ Include.Language.Get("Lang.OperationTime")+":" + Converter.Convert<DateTime>(dic["CREATE_DATE"]).ToString("yyyy-MM-dd HH:mm");
@@ -721,8 +719,6 @@ namespace TMS.Transport.ViewModels
                 // would otherwise decode wrong bytes or throw.
                 result.Data = result.Data.Replace(' ', '+');
                 byte[] arr = Convert.FromBase64String(result.Data);
-                MemoryStream ms = new MemoryStream(arr);
-                ms.ToArray();//转化成byte[]数组
                 try
                 {
                     if (!Directory.Exists(filePath))
@@ -811,8 +807,6 @@ namespace TMS.Transport.ViewModels
                     string name = filePath + "\\面单-" + WaybillNum + DateTime.Now.ToString("yyyyMMddHHmmss") + ".pdf";
                     result.Data = result.Data.ToString().Replace(' ', '+');
                     byte[] arr = Convert.FromBase64String(result.Data.ToString());
-                    MemoryStream ms = new MemoryStream(arr);
-                    ms.ToArray();//转化成byte[]数组
                     try
                     {
                         if (!Directory.Exists(file))
@@ -902,8 +896,6 @@ namespace TMS.Transport.ViewModels
 
                             result.Data = result.Data.Replace(' ', '+');
                             byte[] arr = Convert.FromBase64String(result.Data);
-                            MemoryStream ms = new MemoryStream(arr);
-                            ms.ToArray();//转化成byte[]数组
                             try
                             {
                                 if (!Directory.Exists(filePath))
@@ -969,7 +961,7 @@ namespace TMS.Transport.ViewModels
                     {
                         var model = new Dictionary<string, string>();
 
-                        model.Add("id", item.ToString());
+                        model.Add("id", item);
 
                         request.Add(model);
                     }

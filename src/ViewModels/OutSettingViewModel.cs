@@ -349,7 +349,7 @@ namespace TMS.Transport.ViewModels
                             _TransLateString = dr["AlphabetLength"].ToString();
                         }
 
-                        dr["Description"] += String.Format(Include.Language.Get("Lang.Alert.Letterlength"), dr["AlphabetLength"].ToString(), _TransLateString.ToString()) + "\r\n";
+                        dr["Description"] += String.Format(Include.Language.Get("Lang.Alert.Letterlength"), dr["AlphabetLength"].ToString(), _TransLateString) + "\r\n";
                         _letterString += String.Format(Include.Language.Get("Lang.Alert.Letter"), _TransLateString);
                     }
                     if (dr["DigitLength"].ToString().Length > 0)
@@ -366,7 +366,7 @@ namespace TMS.Transport.ViewModels
                             _TransLateString = dr["DigitLength"].ToString();
                         }
 
-                        dr["Description"] += String.Format(Include.Language.Get("Lang.Alert.DigitalLength"), dr["DigitLength"].ToString(), _TransLateString.ToString()) + "\r\n";
+                        dr["Description"] += String.Format(Include.Language.Get("Lang.Alert.DigitalLength"), dr["DigitLength"].ToString(), _TransLateString) + "\r\n";
                         _numString += String.Format(Include.Language.Get("Lang.Alert.Digital"), _TransLateString);
                     }
 
