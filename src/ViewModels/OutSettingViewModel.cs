@@ -200,7 +200,7 @@ namespace TMS.Transport.ViewModels
         {
             LoadCommand = new DelegateCommand(Load);
             SaveCommand = new DelegateCommand<Window>(Add);
-            CloseCommand = new DelegateCommand<Window>(CloseWindown);
+            CloseCommand = new DelegateCommand<Window>(CloseWindow);
             AddLineCommand = new DelegateCommand(AddLine);
             DeleteLineCommand = new DelegateCommand(DeleteLine);
             Data = new System.Data.DataTable();
@@ -211,17 +211,17 @@ namespace TMS.Transport.ViewModels
         /// </summary>
         public void DeleteLine()
         {
-            var deltelist = new List<System.Data.DataRow>();
+            var deleteList = new List<System.Data.DataRow>();
             foreach (System.Data.DataRow dr in Data.Rows)
             {
                 // Convert.ToBoolean on a DBNull cell throws, so every row needs IsSelected set;
                 // AddLine sets it to false for that reason.
                 if (Convert.ToBoolean(dr["IsSelected"]) == true)
                 {
-                    deltelist.Add(dr);
+                    deleteList.Add(dr);
                 }
             }
-            foreach (var dr in deltelist)
+            foreach (var dr in deleteList)
             {
                 Data.Rows.Remove(dr);
             }
@@ -403,7 +403,7 @@ namespace TMS.Transport.ViewModels
 
         }
 
-        public void CloseWindown(Window win)
+        public void CloseWindow(Window win)
         {
             win.Close();
         }
